@@ -100,6 +100,7 @@ public class GameManager : MonoBehaviour
         rectFire = new Rect((SW - (SH * 0.237f)), SH - (SH * 0.9f), (SH * 0.216f), (SH * 0.216f));
         loadResources();
         isAdsPause = true;
+        bestScore = PlayerPrefs.GetInt("bestScore");
         clockFGMaxWidth = clockFG.width;
         currentHealth = 100.0f;
         btnHealthWidth = ((int)(SH * 0.4f));
@@ -146,12 +147,13 @@ public class GameManager : MonoBehaviour
         #endregion
     }
     /// <summary>
-    /// The flash is shown only in the frame whose number BulletFire stored. It starts at -10, which
-    /// no frame matches, so the flash stays hidden until the first shot.
+    /// The flash is shown only in the frame after the one whose number BulletFire stored, because
+    /// BulletFire runs in OnGUI, after LateUpdate. It starts at -10, which no frame matches, so the
+    /// flash stays hidden until the first shot.
     /// </summary>
     public virtual void LateUpdate()
     {
-        if (m_LastFrameShot == Time.frameCount)
+        if (m_LastFrameShot == Time.frameCount - 1)
             muzzleFlash.enabled = true;
         else
             muzzleFlash.enabled = false;
@@ -364,7 +366,29 @@ public class GameManager : MonoBehaviour
     }
 
     public virtual void BreathSound()
-    {}
+    {
+        // One voice line a frame, in order, as health first falls to 700, 500, 300 and 100 or less.
+        if (MAX_HEALTH <= 700 && !isHealthFirstSoundPlay)
+        {
+            isHealthFirstSoundPlay = true;
+            audio.PlayOneShot(powerThirtydownOhManSound, 1f);
+        }
+        else if (MAX_HEALTH <= 500 && !isHealthSecondSoundPlay)
+        {
+            isHealthSecondSoundPlay = true;
+            audio.PlayOneShot(powerDownFityFireassisSound, 1f);
+        }
+        else if (MAX_HEALTH <= 300 && !isHealthThirdSoundPlay)
+        {
+            isHealthThirdSoundPlay = true;
+            audio.PlayOneShot(powerDownSeventySound, 1f);
+        }
+        else if (MAX_HEALTH <= 100 && !isHealthForthSoundPlay)
+        {
+            isHealthForthSoundPlay = true;
+            audio.PlayOneShot(powerDownNintyblowSound, 1f);
+        }
+    }
 
     public virtual void DrawGamePlayGUI()
     {
@@ -498,7 +522,7 @@ public class GameManager : MonoBehaviour
         // which blocks firing and the scope toggle for 3.3 s, not 4.
         timeReload = (int)(Time.time + 4);
         isReloadSec = true;
-        countReload -= 0;
+        countReload -= 1;
         playerGunBurst = 30; 
         #endregion
 
