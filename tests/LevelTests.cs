@@ -167,7 +167,8 @@ public class LevelTests
         Assert.False(Exists("Player_Gun"));
         Assert.True(GameObject.Find("Main Camera").transform.localPosition.y < 0.9f);
         Assert.Contains("bestScore=20", File.ReadAllLines(Prefs));
-        output = Run("tap 772 327", "drag 200 0", Fire, "wait 31");
+        Assert.Equal(233.3f, Width(Run("tap 772 327"), "healthbarr"));
+        output = Run("drag 200 0", Fire, "wait 31");
         Assert.Contains("Label style 0 \"20\"", Screen(output));
         Assert.Contains("bestScore=20", File.ReadAllLines(Prefs));
         Assert.Contains("scene loaded 0", Run("tap 516 327"));

@@ -38,9 +38,7 @@ namespace UnityEngine
 
     public enum ScaleMode
     {
-        StretchToFill,
-        ScaleAndCrop,
-        ScaleToFit
+        ScaleAndCrop
     }
 
     public class GUIStyle

@@ -108,8 +108,7 @@ namespace UnityEngine
 
     public enum AndroidActivityIndicatorStyle
     {
-        DontShow = -1,
-        Large = 0
+        Large
     }
 
     /// <summary>A device's loading spinner: there is no device here, so it does nothing.</summary>
