@@ -35,7 +35,6 @@ public static class Scenes
         camera.AddComponent<Camera>();
         camera.AddComponent<AudioSource>();
         GameManager game = camera.AddComponent<GameManager>();
-        game.character = camera.GetComponent<CharacterController>();
         game.Script = camera.AddComponent<MouseLock>();
         game.rotationScript = camera.AddComponent<CameraRotation>();
         game.RadarCode = camera.AddComponent<RadarScript>();
