@@ -140,7 +140,7 @@ namespace UnityEngine
 
         /// <summary>The enabled scripts of the active objects, checked as the frame goes on.</summary>
         private static IEnumerable<MonoBehaviour> Live(GameObject[] scene) =>
-            scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray()).Where(b => b.enabled && b.gameObject.activeInHierarchy);
+            scene.SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray()).Where(b => b.enabled && b.gameObject.activeInHierarchy);
 
         /// <summary>Runs a coroutine to its next yield; it resumes on a later frame, after its WaitForSeconds.</summary>
         internal static void Resume(IEnumerator routine, MonoBehaviour owner)
