@@ -30,6 +30,7 @@ public class GameManager : MonoBehaviour
     public int[] enemyPower;
 
     public RaycastHit hit;
+    private Vector3 drumFirePoint;
     public AnimationClip DieAnim, DieAnimSquat, DieAnimRG;
     public AudioClip waterSound, buttonClick, ReloadSound, FireSound, playerBurstSound;
     public AudioClip metalSound, woodSound, concreteSound, shellSound, heliHitSound;
@@ -111,6 +112,7 @@ public class GameManager : MonoBehaviour
         guiSkin.customStyles[1].fontSize = (int)(SH * 0.052f);
         guiSkin.customStyles[2].fontSize = (int)(SW * 0.02f);
         isPause = false;
+        isSnipper = false;
         // MAX_HEALTH and isPause are static, so they keep their values when a scene is reloaded.
         // They must be reset here, or a restart would begin with the previous run's health and
         // pause state.
@@ -352,7 +354,7 @@ public class GameManager : MonoBehaviour
             isAdsPause = true;
             if (PlayerPrefs.GetString("SoundOn") == "True")
                 heliAudio.SetActive(true);
-            AudioListener.volume = 1;
+            AudioListener.volume = PlayerPrefs.GetString("SoundOn") == "True" ? 1 : 0;
         }
 
         if (GUI.Button(new Rect((SW * 0.6f), (SH * 0.38f), (SH * 0.185f), (SH * 0.15f)), texRestart, guiSkin.customStyles[16]))
@@ -585,6 +587,8 @@ public class GameManager : MonoBehaviour
                         // The drum is removed after 0.5 s, and DrumFire is invoked at the same
                         // moment, so the flames replace the drum.
                         Destroy(hit.collider.gameObject, 0.5f);
+                        // A later shot overwrites hit, so DrumFire uses the point kept here.
+                        drumFirePoint = hit.point;
                         Invoke("DrumFire", 0.5f);
 
                         AudioSource.PlayClipAtPoint(explosionSound, transform.position);
@@ -794,7 +798,7 @@ public class GameManager : MonoBehaviour
 
     public virtual void DrumFire()
     {
-        GameObject drumFire = (GameObject)Instantiate(drumFireEffect, hit.point, transform.rotation);
+        GameObject drumFire = (GameObject)Instantiate(drumFireEffect, drumFirePoint, transform.rotation);
         Destroy(drumFire, 1.3f);
     }
 

@@ -18,7 +18,6 @@ public static class Game
     {
         File.WriteAllLines(Prefs, prefs);
         Menu.isQuit = false;
-        GameManager.isSnipper = false;
         return Commands.Start(editor, Prefs);
     }
 

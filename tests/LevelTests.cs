@@ -21,7 +21,7 @@ public class LevelTests
     [Fact]
     public void Sound_off_silences_the_level_and_the_heli()
     {
-        string output = Level("SoundOn=False") + Run(Fire);
+        string output = Level("SoundOn=False") + Run(Fire, Pause, "tap 642 327", Fire);
         Assert.DoesNotContain("heard", output.Substring(output.IndexOf("scene loaded 1")));
         Assert.DoesNotContain("playing heli", output);
     }
