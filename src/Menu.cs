@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -91,11 +90,11 @@ public class Menu : MonoBehaviour
     public Menu()
     {
         this.Play = true;
-        this.SW = (float)UnityEngine.Screen.width;
-        this.SH = (float)UnityEngine.Screen.height;
+        this.SW = Screen.width;
+        this.SH = Screen.height;
         // Bottom-left square whose side is 25.6% of the screen height. At 1080 px high the side is
         // 276.48 and y is 803.52.
-        this.rectTryMe = new Rect(0f, (float)UnityEngine.Screen.height - (float)UnityEngine.Screen.height * 0.256f, (float)UnityEngine.Screen.height * 0.256f, (float)UnityEngine.Screen.height * 0.256f);
+        this.rectTryMe = new Rect(0f, Screen.height - Screen.height * 0.256f, Screen.height * 0.256f, Screen.height * 0.256f);
         this.istexTryMe = true;
         return;
     }
@@ -165,13 +164,13 @@ public class Menu : MonoBehaviour
         MonoBehaviour.print(Menu.isQuit);
         // Top bar covers 10.5% of the height. The bottom bar starts at 90% and is 15% tall, so it
         // runs 5% past the bottom edge.
-        GUI.DrawTexture(new Rect((float)UnityEngine.Screen.width * 0f, (float)UnityEngine.Screen.height * 0f, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height * 0.105f), this.uper);
-        GUI.DrawTexture(new Rect((float)UnityEngine.Screen.width * 0f, (float)UnityEngine.Screen.height * 0.9f, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height * 0.15f), this.neche);
+        GUI.DrawTexture(new Rect(Screen.width * 0f, Screen.height * 0f, Screen.width, Screen.height * 0.105f), this.uper);
+        GUI.DrawTexture(new Rect(Screen.width * 0f, Screen.height * 0.9f, Screen.width, Screen.height * 0.15f), this.neche);
         if (!Menu.isQuit)
         {
             if (this.Play)
             {
-                GUI.DrawTexture(new Rect((float)UnityEngine.Screen.width * 0.5f, (float)UnityEngine.Screen.height * 0.27f, (float)UnityEngine.Screen.width * 0.43f, (float)UnityEngine.Screen.height * 0.42f), this.Logo_text);
+                GUI.DrawTexture(new Rect(Screen.width * 0.5f, Screen.height * 0.27f, Screen.width * 0.43f, Screen.height * 0.42f), this.Logo_text);
                 // Main buttons are placed from SW and SH, which are captured once when the object
                 // is built. A later resize does not move them.
                 if (GUI.Button(new Rect(this.SW * 0.07f * 0.8f, this.SH * 0.29f, this.SW * 0.15f, this.SH * 0.37f), this.helpBtn, this.mySkin.customStyles[5]))
@@ -179,7 +178,7 @@ public class Menu : MonoBehaviour
                     this.HelpTextureBool = true;
                     if (PlayerPrefs.GetString("SoundOn") == "True")
                     {
-                        ((Component)this).audio.PlayOneShot(this.buttonClick, 2f);
+                        this.audio.PlayOneShot(this.buttonClick, 2f);
                     }
                 }
                 // Clearing Play hides these buttons while settings are open. The close button sets
@@ -190,14 +189,14 @@ public class Menu : MonoBehaviour
                     this.Play = false;
                     if (PlayerPrefs.GetString("SoundOn") == "True")
                     {
-                        ((Component)this).audio.PlayOneShot(this.buttonClick, 2f);
+                        this.audio.PlayOneShot(this.buttonClick, 2f);
                     }
                 }
                 if (GUI.Button(new Rect(this.SW * 0.22f * 0.8f, this.SH * 0.4f * 0.88f, this.SW * 0.16f, this.SH * 0.25f), this.missionBtn, this.mySkin.customStyles[1]))
                 {
                     if (PlayerPrefs.GetString("SoundOn") == "True")
                     {
-                        ((Component)this).audio.PlayOneShot(this.buttonClick, 2f);
+                        this.audio.PlayOneShot(this.buttonClick, 2f);
                     }
                     // The activity indicator is started before the synchronous level load begins.
                     this.StartCoroutine_Auto(this.Load());
@@ -208,7 +207,7 @@ public class Menu : MonoBehaviour
                 {
                     if (PlayerPrefs.GetString("SoundOn") == "True")
                     {
-                        ((Component)this).audio.PlayOneShot(this.buttonClick, 2f);
+                        this.audio.PlayOneShot(this.buttonClick, 2f);
                     }
                     // Links are skipped only when running in the Windows editor.
                     if (Application.platform != RuntimePlatform.WindowsEditor)
@@ -220,7 +219,7 @@ public class Menu : MonoBehaviour
                 {
                     if (PlayerPrefs.GetString("SoundOn") == "True")
                     {
-                        ((Component)this).audio.PlayOneShot(this.buttonClick, 2f);
+                        this.audio.PlayOneShot(this.buttonClick, 2f);
                     }
                     MonoBehaviour.print("Print aya hai");
                     if (Application.platform != RuntimePlatform.WindowsEditor)
@@ -238,7 +237,7 @@ public class Menu : MonoBehaviour
                         this.HelpTextureBool = false;
                         if (PlayerPrefs.GetString("SoundOn") == "True")
                         {
-                            ((Component)this).audio.PlayOneShot(this.buttonClick, 2f);
+                            this.audio.PlayOneShot(this.buttonClick, 2f);
                         }
                     }
                 }
@@ -289,7 +288,7 @@ public class Menu : MonoBehaviour
                     this.Play = true;
                     if (PlayerPrefs.GetString("SoundOn") == "True")
                     {
-                        ((Component)this).audio.PlayOneShot(this.buttonClick, 2f);
+                        this.audio.PlayOneShot(this.buttonClick, 2f);
                     }
                 }
             }
