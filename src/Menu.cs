@@ -96,11 +96,6 @@ public class Menu : MonoBehaviour
         // 276.48 and y is 803.52.
         this.rectTryMe = new Rect(0f, Screen.height - Screen.height * 0.256f, Screen.height * 0.256f, Screen.height * 0.256f);
         this.istexTryMe = true;
-        return;
-    }
-
-    static Menu()
-    {
     }
 
     public virtual void Start()
@@ -125,18 +120,15 @@ public class Menu : MonoBehaviour
         }
         PlayerPrefs.SetString("SoundOn", "True");
         PlayerPrefs.Save();
-        return;
     }
 
     public virtual void onModuleFailedEvent()
     {
         this.loadDisplayAd();
-        return;
     }
 
     public virtual void loadDisplayAd()
     {
-        return;
     }
 
     public virtual void Update()
@@ -155,7 +147,6 @@ public class Menu : MonoBehaviour
         {
             AudioListener.volume = 0f;
         }
-        return;
     }
 
     public virtual void OnGUI()
@@ -199,7 +190,7 @@ public class Menu : MonoBehaviour
                         this.audio.PlayOneShot(this.buttonClick, 2f);
                     }
                     // The activity indicator is started before the synchronous level load begins.
-                    this.StartCoroutine_Auto(this.Load());
+                    this.StartCoroutine(this.Load());
                     Application.LoadLevel(1);
                     MonoBehaviour.print("Load Level");
                 }
@@ -309,7 +300,6 @@ public class Menu : MonoBehaviour
                 Menu.isQuit = false;
             }
         }
-        return;
     }
 
     public virtual IEnumerator Load()
@@ -322,6 +312,5 @@ public class Menu : MonoBehaviour
 
     public virtual void Main()
     {
-        return;
     }
 }

@@ -146,8 +146,6 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.Resume(routine, this);
 
-        public void StartCoroutine_Auto(IEnumerator routine) => Engine.Resume(routine, this);
-
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
