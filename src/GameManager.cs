@@ -11,7 +11,7 @@ using System.Collections;
 public class GameManager : MonoBehaviour
 {
     private int enemiesLeft;
-    private bool army = false;
+    private bool isLevelClear = false;
     public Texture levelClear, pausee, gameOver;
     public GameObject levela;
     public Texture scoree, bestt;
@@ -57,10 +57,10 @@ public class GameManager : MonoBehaviour
     private Texture texsnipperPointer, texPause;
     public Texture texFire;
     private Texture texSnipper, targetPointer;
-    private Texture clockBG, clockFG;
+    private Texture healthBarBG, healthBarFG;
     private Texture texResume, texRestart, texMenu, nextlevel, texBG;
     public Texture Blood_Texture;
-    private float clockFGMaxWidth;
+    private float healthBarMaxWidth;
     private float currentHealth;
     private int btnHealthX, btnHealthY;
     private int btnHealthWidth, btnHealthHeight;
@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
         loadResources();
         isAdsPause = true;
         bestScore = PlayerPrefs.GetInt("bestScore");
-        clockFGMaxWidth = clockFG.width;
+        healthBarMaxWidth = healthBarFG.width;
         currentHealth = 100.0f;
         btnHealthWidth = ((int)(SH * 0.4f));
         btnHealthHeight = ((int)(SH * 0.08f));
@@ -142,8 +142,8 @@ public class GameManager : MonoBehaviour
         texFire = ((Texture)(Resources.Load("shoot", typeof(Texture))));
         texSnipper = ((Texture)(Resources.Load("scop", typeof(Texture))));
         targetPointer = ((Texture)(Resources.Load("point", typeof(Texture))));
-        clockBG = ((Texture)(Resources.Load("bckHealth", typeof(Texture))));
-        clockFG = ((Texture)(Resources.Load("healthbarr", typeof(Texture))));
+        healthBarBG = ((Texture)(Resources.Load("bckHealth", typeof(Texture))));
+        healthBarFG = ((Texture)(Resources.Load("healthbarr", typeof(Texture))));
         texBG = (Texture)(Resources.Load("texBG", typeof(Texture)));
         texsnipperPointer = (Texture)(Resources.Load("zooom", typeof(Texture)));
         #endregion
@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour
         // 1.5–2.5 s after the last kill.
         if (Application.loadedLevel == 1 && levela.GetComponentsInChildren(typeof(BoxCollider)).Length == 0)
         {
-            army = true;
+            isLevelClear = true;
             Debug.Log("All enemies dead");
         }
         #endregion
@@ -260,7 +260,7 @@ public class GameManager : MonoBehaviour
     {
         #region Level Clear Menu
 
-        if (army)
+        if (isLevelClear)
         {
             Debug.Log("Level cleared");
             RadarCode.enabled = false;
@@ -395,20 +395,20 @@ public class GameManager : MonoBehaviour
     public virtual void DrawGamePlayGUI()
     {
 
-        float clockWidth;
+        float healthBarWidth;
         // Health is shown on two scales. While MAX_HEALTH is still 1000, currentHealth is a 0..100
         // value. Once MAX_HEALTH changes, currentHealth copies it and is divided by 1000. With SH
         // = 720, btnHealthWidth is 288, so full health draws 100/100*288*0.81 = 233 px, and
         // MAX_HEALTH 500 draws 500/1000*288*0.81 = 117 px.
         if(MAX_HEALTH == INITIAL_HEALTH)
-            clockWidth = ((currentHealth/100) * btnHealthWidth)*0.81f;
+            healthBarWidth = ((currentHealth/100) * btnHealthWidth)*0.81f;
         else
         {
             currentHealth = MAX_HEALTH;
-            clockWidth = ((currentHealth/(INITIAL_HEALTH)) * btnHealthWidth)*0.81f;
+            healthBarWidth = ((currentHealth/(INITIAL_HEALTH)) * btnHealthWidth)*0.81f;
         }
-        GUI.DrawTexture(new Rect(btnHealthX, btnHealthY, btnHealthWidth*1.45f, btnHealthHeight*1.3f), clockBG);
-        GUI.DrawTexture(new Rect(SH * 0.217f, btnHealthY + (btnHealthY * 3.96f), clockWidth, btnHealthHeight*0.38f), clockFG);
+        GUI.DrawTexture(new Rect(btnHealthX, btnHealthY, btnHealthWidth*1.45f, btnHealthHeight*1.3f), healthBarBG);
+        GUI.DrawTexture(new Rect(SH * 0.217f, btnHealthY + (btnHealthY * 3.96f), healthBarWidth, btnHealthHeight*0.38f), healthBarFG);
 
         // The scope cannot be toggled until the reload time has passed.
         if (GUI.Button(new Rect(SW - SH * 0.18f, SH * 0.51f, (SH * 0.19f), (SH * 0.19f)), texSnipper, guiSkin.customStyles[0]) && Time.time > timeReload)
@@ -747,14 +747,14 @@ public class GameManager : MonoBehaviour
     {
         // The integer Random.Range excludes its upper bound, so the result is 0..4 and each of the
         // five clips has the same chance.
-        int ram = Random.Range(0, 5);
-        if (ram == 0)
+        int voiceLine = Random.Range(0, 5);
+        if (voiceLine == 0)
             audio.PlayOneShot(hit1EnemyDownSound, 1f);
-        else if (ram == 1)
+        else if (voiceLine == 1)
             audio.PlayOneShot(hit2GoodShotCommanderSound, 1f);
-        else if (ram == 2)
+        else if (voiceLine == 2)
             audio.PlayOneShot(hit3WellDoneSound, 1f);
-        else if (ram == 3)
+        else if (voiceLine == 3)
             audio.PlayOneShot(hit4TheActionsHereSound, 1f);
         else
             audio.PlayOneShot(hit5TheyWontGetAwaySound, 1f);
