@@ -536,8 +536,7 @@ public class GameManager : MonoBehaviour
         // The ray goes through the centre of the viewport, which is where the crosshair is drawn,
         // so hits land under the pointer at any resolution.
         Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
-        var hitted = Physics.Raycast(ray, out hit);
-        if (hitted)
+        if (Physics.Raycast(ray, out hit))
         {
             print(hit.collider.tag);
             // Surface types are selected by tag. An object with a tag not listed here only logs
@@ -762,12 +761,9 @@ public class GameManager : MonoBehaviour
 
     public virtual void Shake()
     {
-        var w = GameObject.Find("Player");
-        var x = w.transform.localPosition.y;
-        x = x + 0.08f;
-        var y = GameObject.Find("Player").transform.localPosition;
-        y.y = x;
-        GameObject.Find("Player").transform.localPosition = y;
+        var position = GameObject.Find("Player").transform.localPosition;
+        position.y += 0.08f;
+        GameObject.Find("Player").transform.localPosition = position;
     }
 
     public virtual void CameraRepositioning()
@@ -784,10 +780,9 @@ public class GameManager : MonoBehaviour
     public virtual void StopShake()
     {
         CancelInvoke("Shake");
-        var x = 0.392745f;
-        var y = GameObject.Find("Player").transform.localPosition;
-        y.y = x;
-        GameObject.Find("Player").transform.localPosition = y;
+        var position = GameObject.Find("Player").transform.localPosition;
+        position.y = 0.392745f;
+        GameObject.Find("Player").transform.localPosition = position;
         
     }
 
