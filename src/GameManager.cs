@@ -116,7 +116,7 @@ public class GameManager : MonoBehaviour
         // MAX_HEALTH and isPause are static, so they keep their values when a scene is reloaded.
         // They must be reset here, or a restart would begin with the previous run's health and
         // pause state.
-        MAX_HEALTH = 1000;
+        MAX_HEALTH = INITIAL_HEALTH;
         // Any value other than "False", including a missing key, is stored as "True". Later checks
         // can then compare against "True" only.
         if (PlayerPrefs.GetString("SoundOn") == "False")
@@ -193,9 +193,6 @@ public class GameManager : MonoBehaviour
             InvokeRepeating("Shake", 0, 0.1f);
             Invoke("StopShake", 0.7f);
         }
-
-        if (isAdsPause)
-            isAdsPause = true;
 
         if (playerDead)
         {
@@ -549,7 +546,7 @@ public class GameManager : MonoBehaviour
                 case "Enemy2":
                     HitEnemy2();
                     break;
-                case ("Enemy3"):
+                case "Enemy3":
                     HitEnemy3();
                     break;
                 case "TopEnemy":
